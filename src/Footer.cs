@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Evolve;
 using Evolve.Util;
 
-public class Footer : MonoBehaviour {
+public class Footer : MonoBehaviour, Timer {
 
     // デリゲートのカスタム
     public delegate void TonicOnClickEvent();

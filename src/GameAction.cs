@@ -1600,6 +1600,7 @@ public class GameAction : EV_Action
                             rareEvoFlg = true;
                             break;
                         default:
+                            rareEvoFlg = false;
                             break;
                     }
                 }
