@@ -1,12 +1,13 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A fresh world per test: its own data folder, the example's scene, its output captured.
+/// A fresh world per test: its own data folder and statics, the example's scene, its output captured.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -19,6 +20,9 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(dir);
         Console.SetOut(output);
         UnityEngine.Random.InitState(1);
+        // statics that outlive Engine.Reset, as a new process would have them
+        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(GameAction).GetField("tutorialStep", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
     }
 
     /// <summary>

@@ -1,17 +1,8 @@
-using System.Reflection;
-
 /// <summary>
-/// A GameTest whose statics start afresh too (DataManager's run flags and GameAction's tutorial
-/// step would outlive Engine.Reset and steer the next world), with a player past the tutorial: 500 coins, chara 4 got (not yet seen), rare chara 9 got and seen.
+/// A player past the tutorial: 500 coins, chara 4 got (not yet seen), rare chara 9 got and seen.
 /// </summary>
 public abstract class PlayerTest : GameTest
 {
-    protected PlayerTest()
-    {
-        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        typeof(GameAction).GetField("tutorialStep", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-    }
-
     protected void OpenPlayer()
     {
         Open("tutorial_step", 99, "money", 500,
