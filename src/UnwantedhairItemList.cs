@@ -46,13 +46,14 @@ public class UnwantedhairItemList : MonoBehaviour
 
 	#region Init
 	/// <summary>
-	/// Growth starts only once the tutorial is over (step 99).
+	/// Growth starts only once the tutorial is over (step 99); hairs already there (back from the
+	/// tonic screen) keep their kind and place.
 	/// </summary>
 	public void Init (MAroma mAroma) {
 		mAromaData = mAroma;
 		startFlg = DataManager.Instance.GetTutorialStep () == 99;
 		if (startFlg) {
-			InitUnwantedHair (true);
+			InitUnwantedHair (false);
 		}
 	}
 	#endregion
