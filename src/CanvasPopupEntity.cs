@@ -59,6 +59,7 @@ public class CanvasPopupEntity : MonoBehaviour
 	public void Show(bool isAnimation)
 	{
 		gameObject.SetActive(true);
+		isHiding = false; // shown again while closing: the close is called off
 		if (isAnimation) StartCoroutine(Scale(0.8f, 1f, false));
 	}
 
