@@ -6,8 +6,6 @@ using Xunit;
 
 public class AromaTests : GameTest
 {
-    public AromaTests() { TonicTests.FreshApp(); }
-
     const string Aroma = "tap FooterCanvas/Footer/Aroma", Buy = "AromaPopup(Clone)", Level = "AromaLevelingPopup(Clone)";
 
     [Fact]

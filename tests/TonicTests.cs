@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using Evolve.Util;
 using UnityEngine;
@@ -9,18 +8,6 @@ public class TonicTests : GameTest
 {
     const string Tonic = "tap FooterCanvas/Footer/Tonic", Lock = "tap ButtonLock(Clone)", Meter = "tap BackGround/TonicMeter/";
     const string Spine = "BackGround/Chara/CharaSpine(Clone)", Popup = "TonicLimitPopup(Clone)";
-
-    public TonicTests() { FreshApp(); }
-
-    /// <summary>
-    /// As on a new launch: no statics left from an earlier test's game (a step-1 tutorialStep
-    /// would move a step-99 player back into the tutorial).
-    /// </summary>
-    public static void FreshApp()
-    {
-        typeof(GameAction).GetField("tutorialStep", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
-        typeof(DataManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-    }
 
     public static string Ago(int seconds) { return DateTime.Now.AddSeconds(-seconds).ToString(); }
 
