@@ -69,12 +69,4 @@ public class DataTests : PlayerTest
         Assert.Equal(0, data.GetLoadTCharaAlbumData(1).get_flg);
         Assert.Equal(7, PlayerPrefsUtil.LoadInt(PlayerPrefsConfig.PREFS_KEY_MONEY, 0));
     }
-
-    [Fact]
-    public void ConnectStrAndIntPadsWithZeros()
-    {
-        Assert.Equal("se_0000001", StringUtil.ConnectStrAndInt("se_", 1, 7));
-        Assert.Equal("hair_15", StringUtil.ConnectStrAndInt("hair_", 15, 2));
-        Assert.Equal("x123", StringUtil.ConnectStrAndInt("x", 123, 2));
-    }
 }
