@@ -24,8 +24,6 @@ public static class Program
         return 0;
     }
 
-    private static GameObject pressed;
-
     /// <summary>
     /// Runs one command; false once the run should end.
     /// </summary>
