@@ -39,6 +39,7 @@ public static class PlayerPrefsConfig
 	public const string PREFS_KEY_GOLD_COUNT = "gold_count";
 	public const string PREFS_KEY_CHARA_EVO_ID = "chara_evo_id";
 	public const string PREFS_KEY_TONIC_LIMIT_START_TIME = "tonic_limit_start_time";
+	public const string PREFS_KEY_TONIC_METER = "tonic_meter";
 	public const string PREFS_KEY_UNWANTED_HAIR_TIME = "unwanted_hair_time";
 	public const string PREFS_KEY_TUTORIAL_STEP = "tutorial_step";
 	// + chara id

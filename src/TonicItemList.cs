@@ -46,13 +46,16 @@ public class TonicItemList : MonoBehaviour {
 
 	#region Init
 	/// <summary>
-	/// Sets the coins; the meter keeps its points.
+	/// Sets the coins; the meter keeps its points (saved, so a restart keeps them too).
 	/// </summary>
 	public void Init (int money) {
 		this.money = money;
 		if (!eventFlg) {
 			eventFlg = true;
 			SetEvent ();
+			// 前回のゲージ
+			string saved = PlayerPrefsUtil.LoadString (PlayerPrefsConfig.PREFS_KEY_TONIC_METER);
+			if (saved != string.Empty) points = Array.ConvertAll (saved.Split (','), int.Parse);
 		}
 		SetUI ();
 	}
@@ -72,6 +75,7 @@ public class TonicItemList : MonoBehaviour {
 		int total = points [0] + points [1] + points [2];
 		if (meterImage != null) meterImage.fillAmount = Math.Min (1f, (float)total / METER_MAX);
 		if (meterText != null) meterText.text = total + "/" + METER_MAX;
+		PlayerPrefsUtil.SaveString (PlayerPrefsConfig.PREFS_KEY_TONIC_METER, string.Join (",", points));
 	}
 	#endregion
 

@@ -76,6 +76,8 @@ public class TonicTests : GameTest
         Open("tutorial_step", 99, "money", 100);
         Run(Tonic, "wait 2", "tap BackGround/TonicMenu/Tonic3");
         Assert.Contains("Points \"9/10\"", Run(Meter + "Front", Meter + "Front", Meter + "Front", "show"));
+        Open(); // a restart keeps the meter
+        Assert.Contains("Points \"9/10\"", Run(Tonic, "wait 2", "show"));
         string shown = Run(Meter + "Front", "show");
         Assert.Contains("Telop(Clone)/Text \"哦呀、男子的样子好像！？\"", shown);
         Assert.Contains("Points \"0/10\"", shown);
