@@ -1,5 +1,5 @@
-// Stand-in for iTween (the tweening library), written for this project: MoveTo, ScaleTo, ValueTo
-// and Stop, tweening linearly over frames (easetype is ignored), with only the members it calls.
+// Stand-in for iTween (the tweening library), written for this project: MoveTo, ScaleTo and ValueTo,
+// tweening linearly over frames (easetype is ignored), with only the members it calls.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -27,11 +27,6 @@ public class iTween : MonoBehaviour
 	public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, "move"); }
 	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, "scale"); }
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, "value"); }
-
-	public static void Stop(GameObject target)
-	{
-		foreach (iTween t in target.GetComponents<iTween>()) t.Dispose();
-	}
 
 	// a new move or scale replaces the one running on the target
 	private static void Launch(GameObject target, Hashtable args, string type)

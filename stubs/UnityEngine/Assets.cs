@@ -172,14 +172,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
-		public bool isPlaying { get; private set; }
 
 		public void Play()
 		{
 			if (clip == null) return;
 			Console.WriteLine("sound: " + clip.name);
-			isPlaying = true;
 		}
 
 		public void PlayOneShot(AudioClip clip)
@@ -187,7 +184,7 @@ namespace UnityEngine
 			if (clip != null) Console.WriteLine("sound: " + clip.name);
 		}
 
-		public void Stop() { isPlaying = false; }
+		public void Stop() { }
 	}
 
 	/// <summary>
@@ -218,9 +215,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) { return Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetString(string key, string value) { Data[key] = value; }
 		public static string GetString(string key, string defaultValue = "") { return Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-		public static bool HasKey(string key) { return Data.ContainsKey(key); }
-		public static void DeleteKey(string key) { Data.Remove(key); }
-		public static void DeleteAll() { Data.Clear(); }
 
 		public static void Save()
 		{

@@ -59,8 +59,7 @@ namespace UnityEngine
 				if (Call(m, "Start") is IEnumerator e) StartCoroutine(m, e);
 			}
 			foreach (MonoBehaviour m in live) if (m.started && Alive(m)) Call(m, "Update");
-			RunCoroutines(false);
-			RunCoroutines(true);
+			RunCoroutines();
 			Input.Clear();
 			Flush();
 		}
@@ -87,7 +86,7 @@ namespace UnityEngine
 		/// </summary>
 		public static void PointerDown(GameObject go)
 		{
-			Input.Press(go);
+			Input.Press();
 			pressed = go;
 			pressHandler = null;
 			if (go == null || !go.activeInHierarchy) return;
@@ -165,15 +164,14 @@ namespace UnityEngine
 			foreach (Transform t in go.transform) Walk(t.gameObject, action);
 		}
 
-		// Awake (once) and OnEnable for what just became active; all = OnEnable for the awake ones too
-		internal static void Wake(GameObject go, bool all) { Walk(go, m => WakeOne(m, all)); }
+		// Awake (once) for what just became active
+		internal static void Wake(GameObject go) { Walk(go, WakeOne); }
 
-		internal static void WakeOne(MonoBehaviour m, bool all)
+		internal static void WakeOne(MonoBehaviour m)
 		{
-			bool fresh = !m.awoken;
+			if (m.awoken) return;
 			m.awoken = true;
-			if (fresh) Call(m, "Awake");
-			if ((fresh || all) && m.enabled && !m.destroyed) Call(m, "OnEnable");
+			Call(m, "Awake");
 		}
 
 		internal static void Kill(Object o)
@@ -182,7 +180,6 @@ namespace UnityEngine
 			if (o is GameObject go)
 			{
 				foreach (Transform t in go.transform) Kill(t.gameObject);
-				foreach (Component c in go.components) if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
 				foreach (Component c in go.components) c.destroyed = true;
 				Transform p = go.transform.parent;
 				if (p != null && !p.destroyed) go.transform.Attach(null);
@@ -192,7 +189,6 @@ namespace UnityEngine
 			else if (o is Component c)
 			{
 				if (c is Transform) return;
-				if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
 				c.gameObject.components.Remove(c);
 			}
 			o.destroyed = true;
@@ -261,15 +257,11 @@ namespace UnityEngine
 				Debug.LogException(e);
 				return;
 			}
-			object y = c.routine.Current;
-			if (y is IEnumerator nested) y = StartCoroutine(c.owner, nested);
-			c.wait = y;
 			c.frame = Time.frameCount;
-			if (y is WaitForSeconds w) c.until = Time.t + w.seconds - 1e-4;
 		}
 
-		// null / 0 / WaitForSeconds / a coroutine resume in a later frame; WaitForEndOfFrame at its end
-		private static void RunCoroutines(bool endOfFrame)
+		// what yields null or 0 resumes in a later frame
+		private static void RunCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{
@@ -279,8 +271,7 @@ namespace UnityEngine
 					c.done = true;
 					continue;
 				}
-				if (c.wait is WaitForEndOfFrame != endOfFrame) continue;
-				if (!endOfFrame && (c.frame == Time.frameCount || c.wait is WaitForSeconds && Time.t < c.until || c.wait is Coroutine w && !w.done)) continue;
+				if (c.frame == Time.frameCount) continue;
 				Step(c);
 			}
 			coroutines.RemoveAll(c => c.done);
@@ -344,16 +335,14 @@ namespace UnityEngine
 		internal static bool downNext, upNext;
 		private static bool down, up, held;
 
-		public static Vector3 mousePosition { get; private set; }
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && down; }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
-		internal static void Press(GameObject go)
+		internal static void Press()
 		{
 			held = downNext = true;
-			mousePosition = go == null ? Vector3.zero : go.transform.position;
 		}
 
 		internal static void Release()
@@ -399,7 +388,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { }
-		public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
 
 		public static void LogException(Exception exception)

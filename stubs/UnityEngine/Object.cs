@@ -64,7 +64,7 @@ namespace UnityEngine
 			root.name = src.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map, 0);
-			if (root.activeInHierarchy) Engine.Wake(root, true);
+			if (root.activeInHierarchy) Engine.Wake(root);
 			return (T)map[original];
 		}
 
@@ -137,9 +137,9 @@ namespace UnityEngine
 		{
 			if (active == value) return;
 			if (!value && activeInHierarchy && InScene)
-				Engine.Walk(this, m => { Engine.StopCoroutines(m); if (m.awoken && m.enabled) Engine.Call(m, "OnDisable"); });
+				Engine.Walk(this, Engine.StopCoroutines);
 			active = value;
-			if (value && activeInHierarchy && InScene) Engine.Wake(this, true);
+			if (value && activeInHierarchy && InScene) Engine.Wake(this);
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -153,7 +153,7 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
-			if (c is MonoBehaviour m && activeInHierarchy && InScene) Engine.WakeOne(m, true);
+			if (c is MonoBehaviour m && activeInHierarchy && InScene) Engine.WakeOne(m);
 			return c;
 		}
 
@@ -170,26 +170,6 @@ namespace UnityEngine
 			List<T> list = new List<T>();
 			foreach (Component c in components) if (c is T t) list.Add(t);
 			return list.ToArray();
-		}
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			Collect(this, list, includeInactive);
-			return list.ToArray();
-		}
-
-		private static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
-		{
-			if (!includeInactive && !go.activeInHierarchy) return;
-			list.AddRange(go.GetComponents<T>());
-			foreach (Transform t in go.transform) Collect(t.gameObject, list, includeInactive);
 		}
 
 		/// <summary>
@@ -236,8 +216,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
@@ -285,7 +263,7 @@ namespace UnityEngine
 				position = pos;
 				localScale = p == null ? scale : Vector3.Unscale(scale, p.lossyScale);
 			}
-			if (gameObject.activeInHierarchy && gameObject.InScene) Engine.Wake(gameObject, false);
+			if (gameObject.activeInHierarchy && gameObject.InScene) Engine.Wake(gameObject);
 		}
 
 		internal void Attach(Transform p)
@@ -299,16 +277,11 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Every object's transform; anchoredPosition is the local x, y.
+	/// Every object's transform.
 	/// </summary>
 	public class RectTransform : Transform
 	{
 		public Vector2 sizeDelta;
-		public Vector2 anchoredPosition
-		{
-			get { return new Vector2(localPosition.x, localPosition.y); }
-			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-		}
 	}
 
 	public class Behaviour : Component
@@ -316,21 +289,12 @@ namespace UnityEngine
 		[SerializeField]
 		private bool m_Enabled = true;
 
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set
-			{
-				if (m_Enabled == value) return;
-				m_Enabled = value;
-				if (this is MonoBehaviour m && m.awoken && gameObject.activeInHierarchy) Engine.Call(m, value ? "OnEnable" : "OnDisable");
-			}
-		}
+		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 	}
 
 	/// <summary>
-	/// Scripts: Awake, OnEnable, Start, Update, OnApplicationPause, OnApplicationQuit, OnDisable and
-	/// OnDestroy are found by name (private too, up the class chain) and called by the Engine.
+	/// Scripts: Awake, Start, Update, OnApplicationPause and OnApplicationQuit are found by name
+	/// (private too, up the class chain) and called by the Engine.
 	/// </summary>
 	public class MonoBehaviour : Behaviour
 	{
@@ -351,23 +315,11 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal object wait;
 		internal int frame;
-		internal double until;
 		internal bool done;
 	}
-
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float seconds;
-		public WaitForSeconds(float seconds) { this.seconds = seconds; }
-	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 }
