@@ -112,15 +112,10 @@ public class AromaLevelingPopupEntity : CanvasPopupEntity {
 		textTitle.text = finishFlg ? "芳香剂设置完毕" : "芳香剂设置中";
 		textDetail.text = "Lv" + nextAroma.lv + " " + nextAroma.name
 			+ (finishFlg ? "\r\n可以提升芳香剂的等级了！" : "\r\n看广告就能马上完成！");
-		textTime.text = finishFlg ? "00:00:00" : TimeText ();
+		textTime.text = TimerItem.GetRestTime (finishFlg ? DateTime.MinValue : endTime);
 		adButton.gameObject.SetActive (!finishFlg);
 	}
 	#endregion
-
-	private string TimeText () {
-		int sec = Math.Max (0, (int)Math.Ceiling ((endTime - DateTime.Now).TotalSeconds));
-		return string.Format ("{0:00}:{1:00}:{2:00}", sec / 3600, sec / 60 % 60, sec % 60);
-	}
 
 	void Update () {
 		if (finishFlg || nextAroma == null) return;
@@ -130,7 +125,7 @@ public class AromaLevelingPopupEntity : CanvasPopupEntity {
 			// 終わった: the level-up button appears
 			SetOkAction (LvUp, true);
 		} else {
-			textTime.text = TimeText ();
+			textTime.text = TimerItem.GetRestTime (endTime);
 		}
 	}
 }

@@ -20,11 +20,6 @@ public class AromaPopupEntity : CanvasPopupEntity {
 	private Text textTitle;
 	[SerializeField]
 	private Text textDetail;
-	/// <summary>
-	/// The buy button (the popup's OK button).
-	/// </summary>
-	[SerializeField]
-	private Button buyButton;
 	#endregion
 
 	private MAroma mAromaNext;
@@ -77,7 +72,8 @@ public class AromaPopupEntity : CanvasPopupEntity {
 		textDetail.text = "Lv" + mAromaNext.lv + " " + mAromaNext.name
 			+ "\r\n价格：" + mAromaNext.price + "硬币\r\n设置时间：" + mAromaNext.need_time + "分钟";
 		if (money < mAromaNext.price) textDetail.text += "\r\n硬币不足";
-		if (buyButton != null) buyButton.interactable = money >= mAromaNext.price;
+		// the OK button buys
+		buttonOk.interactable = money >= mAromaNext.price;
 	}
 	#endregion
 }

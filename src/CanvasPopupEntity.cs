@@ -21,7 +21,7 @@ public class CanvasPopupEntity : MonoBehaviour
 
 	#region インスペクタ上で設定する奴
 	[SerializeField]
-	private Button buttonOk;
+	protected Button buttonOk;
 	[SerializeField]
 	private Button buttonNg;
 	#endregion

@@ -55,7 +55,7 @@ public class TimerItem : MonoBehaviour
 	/// <summary>
 	/// Time left, seconds rounded up, so "00:00:00" only once it is over.
 	/// </summary>
-	private string GetRestTime (DateTime endTime) {
+	public static string GetRestTime (DateTime endTime) {
 		int sec = (int)Math.Ceiling ((endTime - DateTime.Now).TotalSeconds);
 		if (sec <= 0) {
 			return "00:00:00";
