@@ -60,15 +60,10 @@ public class UnwantedhairItemList : MonoBehaviour
 
 	#region InitUnwantedHair
 	/// <summary>
-	/// isReset rebuilds the row; then, while started, adds the hairs grown since the saved time.
+	/// While started, adds the hairs grown since the saved time; the hairs there stay (every
+	/// caller passes false: nothing rebuilds the row from scratch).
 	/// </summary>
 	public void InitUnwantedHair (bool isReset) {
-		if (isReset) {
-			for (int i = 0; i < SLOT_MAX; i++) {
-				if (hairs[i] != null) Destroy (hairs[i].gameObject);
-				hairs[i] = null;
-			}
-		}
 		if (!startFlg) return;
 
 		int count = GetHairCount ();
