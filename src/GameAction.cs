@@ -1359,9 +1359,8 @@ public class GameAction : EV_Action
         groupTonicMeter.GetComponent<TonicItemList>().tonicUseEvent +=
             delegate (int price)
             {
-                // Money is reduced here but not saved or shown in the header. The cap and save
-                // happen only when hair is plucked or an aroma is bought.
                 this.money = this.money - price;
+                header.SetMoneyText(money);
 
                 tutorialStep = DataManager.Instance.GetTutorialStep();
                 if (tutorialStep == 99)

@@ -35,6 +35,7 @@ public class TonicTests : GameTest
         Run(Tonic, "wait 2", "tap BackGround/TonicMenu/Tonic4");
         string shown = Run(Meter + "Left", "show");
         Assert.Equal(30, Prefs("money"));
+        Assert.Contains("HeaderCanvas/Header/Money \"30\"", shown);
         Assert.Contains("Tonic4/Count \"x1\"", shown);
         Assert.Contains("Tonic4/Selected", shown);
         Assert.Contains("Points \"5/10\"", shown);
