@@ -42,10 +42,8 @@ public class AromaPopupEntity : CanvasPopupEntity {
 	#region SetEvent
 	private void SetEvent () {
 		// NoButtonTap
-		SetNgAction (() => {
-			SoundManager.Instance.PlaySE (StringUtil.ConnectStrAndInt (ResourcesConfig.SE_DIR, 2, 7));
-			Hide (true);
-		}, true);
+		SetNgAction (Close, true);
+		backKeyEvent += Close;
 
 		// YesButtonTap: the listener hides the popup
 		SetOkAction (() => {
@@ -54,13 +52,13 @@ public class AromaPopupEntity : CanvasPopupEntity {
 			SoundManager.Instance.PlaySE (StringUtil.ConnectStrAndInt (ResourcesConfig.SE_DIR, 1, 7));
 			if (aromaLvUpOnClickEvent != null) aromaLvUpOnClickEvent (mAromaNext);
 		}, mAromaNext != null);
-
-		backKeyEvent += () => {
-			SoundManager.Instance.PlaySE (StringUtil.ConnectStrAndInt (ResourcesConfig.SE_DIR, 2, 7));
-			Hide (true);
-		};
 	}
 	#endregion
+
+	private void Close () {
+		SoundManager.Instance.PlaySE (StringUtil.ConnectStrAndInt (ResourcesConfig.SE_DIR, 2, 7));
+		Hide (true);
+	}
 
 	#region SetUI
 	private void SetUI () {
