@@ -56,6 +56,7 @@ public class CharaItemList : MonoBehaviour
 	private int mode;
 	private int unwantedHairCount;
 	private bool tapFlg;
+	private bool tapEventFlg;
 	private TouchUtil.TouchInfo info;
 
 
@@ -174,8 +175,7 @@ public class CharaItemList : MonoBehaviour
 				SetImageAsBone (spineHelper.GetComponent<SpineGameObjectHelper> (), "hair_left", hairLeftImage, mCharaEvoData.left_id);
 			}
 		}
-		// Each Init call adds its handlers again without removing the old ones, so calling Init
-		// twice makes every tap and scale event fire the handlers twice.
+		// The tap handlers are added once; the scale handlers go on each new Spine object.
 		SetEvent ();
 	}
 	#endregion
@@ -264,7 +264,7 @@ public class CharaItemList : MonoBehaviour
 			// without another call.
 			if (spineHelper.GetComponent<SpineGameObjectHelper> ().GetNowAnimation () != ProjectSpineUtil.PLAYER.MN_HAPPY) {
 				spineHelper.GetComponent<SpineGameObjectHelper> ().PlayAnimation (ProjectSpineUtil.PLAYER.MN_HAPPY, false);
-				spineHelper.GetComponent<SpineGameObjectHelper> ().AddAnimation (ProjectSpineUtil.PLAYER.MN_WAIT, false);
+				spineHelper.GetComponent<SpineGameObjectHelper> ().AddAnimation (ProjectSpineUtil.PLAYER.MN_WAIT, true);
 			}
 			break;
 		// 悲しみ
@@ -396,6 +396,11 @@ public class CharaItemList : MonoBehaviour
 			iTween.ScaleTo (spineHelper.gameObject, iTween.Hash (
 				"Scale", scale, "islocal", true, "time", 0.5f,
 				"onComplete", "ScaleDownCompleteHandler", "onCompleteTarget", spineHelper.gameObject));
+			// 目も一緒に
+			if (spineHelperEye != null) {
+				iTween.MoveTo (spineHelperEye.gameObject, iTween.Hash ("y", -621, "islocal", true, "time", 0.5f));
+				iTween.ScaleTo (spineHelperEye.gameObject, iTween.Hash ("Scale", scale, "islocal", true, "time", 0.5f));
+			}
 
 			iTween.ValueTo(hairFrontImage.gameObject, iTween.Hash(
 				"from", frontFrom.width, "to", frontTo.width, "time", 0.01f,
@@ -452,6 +457,11 @@ public class CharaItemList : MonoBehaviour
 			iTween.ScaleTo(spineHelper.gameObject, iTween.Hash(
 				"Scale", scale, "islocal", true, "time", 0.5f,
 				"onComplete", "ScaleUpCompleteHandler", "onCompleteTarget", spineHelper.gameObject));
+			// 目も一緒に
+			if (spineHelperEye != null) {
+				iTween.MoveTo (spineHelperEye.gameObject, iTween.Hash ("y", -1370, "islocal", true, "time", 0.5f));
+				iTween.ScaleTo (spineHelperEye.gameObject, iTween.Hash ("Scale", scale, "islocal", true, "time", 0.5f));
+			}
 
 			iTween.ValueTo(hairFrontImage.gameObject, iTween.Hash(
 				"from", frontFrom.width, "to", frontTo.width, "time", 0.1f,
@@ -563,7 +573,8 @@ public class CharaItemList : MonoBehaviour
 	void SetEvent(){
 		
 		// 下押し
-		if (buttonTapObj != null) {
+		if (buttonTapObj != null && !tapEventFlg) {
+			tapEventFlg = true;
 			buttonTapObj.GetComponent<TapButton> ().buttonOnDownEvent += () => {
 				// ゲームシーンのみ実行
 				if (mode == 0) {

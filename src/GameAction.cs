@@ -1298,16 +1298,10 @@ public class GameAction : EV_Action
 
         }
 
-        // These handlers are added on every visit to the tonic screen, so they pile up.
+        // The scale-up handler is added once; finishEvent goes on each new fakeLoading.
         // fakeLoading must already exist, created by ChangeTonic, or this line throws.
-        groupChara.GetComponent<CharaItemList>().scaleUpEndEvent +=
-            delegate ()
-            {
-                if (fakeLoading != null)
-                {
-                    fakeLoading.GetComponent<SceneFakeLoading>().Init(false);
-                }
-            };
+        groupChara.GetComponent<CharaItemList>().scaleUpEndEvent -= ScaleUpEndEventHandler;
+        groupChara.GetComponent<CharaItemList>().scaleUpEndEvent += ScaleUpEndEventHandler;
         fakeLoading.GetComponent<SceneFakeLoading>().finishEvent +=
             delegate ()
             {
@@ -1360,6 +1354,7 @@ public class GameAction : EV_Action
             delegate (int price)
             {
                 this.money = this.money - price;
+                PlayerPrefsUtil.SaveInt(PlayerPrefsConfig.PREFS_KEY_MONEY, money);
                 header.SetMoneyText(money);
 
                 tutorialStep = DataManager.Instance.GetTutorialStep();
@@ -1443,6 +1438,17 @@ public class GameAction : EV_Action
 
 
     /// <summary>
+    /// Subscribed to scaleUpEndEvent in SetTonic: the zoom-in is over, so the loading screen fades out.
+    /// </summary>
+    void ScaleUpEndEventHandler()
+    {
+        if (fakeLoading != null)
+        {
+            fakeLoading.GetComponent<SceneFakeLoading>().Init(false);
+        }
+    }
+
+    /// <summary>
     /// Subscribed to scaleDownEndEvent in SetTonicEvent. When the character finishes shrinking, it
     /// tells the loading screen to fade out.
     /// </summary>
@@ -1515,7 +1521,7 @@ public class GameAction : EV_Action
         if (evoId == 0)
         {
             // A null result means these levels reach no new form. In that case nothing is shown
-            // and evoingFlg, set by evoEvent, stays true, which keeps the back key from acting.
+            // and evoingFlg, set by evoEvent, is cleared again.
             mCharaNextEvoData = DataManager.Instance.GetMCharaEvo(charaEvoId, frontLv, leftLv, rightLv);
 
             if (mCharaNextEvoData != null)
@@ -1727,6 +1733,10 @@ public class GameAction : EV_Action
                     };
                     };
             }
+            else
+            {
+                this.evoingFlg = false;
+            }
         }
         else//テロップをキャンセルした場合
         {
@@ -1834,6 +1844,7 @@ public class GameAction : EV_Action
                 snsPopupEntity.Hide(true);
                 DataManager.Instance.SetShareFlg(false);
                 header.SetHeaderAllEnable();
+                UnityEngine.Object.Destroy(screenCaptureTempObj);
                 displayAdvertise();
             };
 

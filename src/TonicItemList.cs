@@ -12,7 +12,7 @@ public class TonicItemList : MonoBehaviour {
 
 	#region イベント
 	/// <summary>
-	/// 育毛剤使用イベント (the price is already paid and saved)
+	/// 育毛剤使用イベント (the price is already paid)
 	/// </summary>
 	public delegate void TonicUseEvent (int price);
 	public event TonicUseEvent tonicUseEvent;
@@ -90,7 +90,6 @@ public class TonicItemList : MonoBehaviour {
 			return;
 		}
 		money -= mTonic.price;
-		PlayerPrefsUtil.SaveInt (PlayerPrefsConfig.PREFS_KEY_MONEY, money);
 		SoundManager.Instance.PlaySE (StringUtil.ConnectStrAndInt (ResourcesConfig.SE_DIR, 1, 7));
 		if (tonicUseEvent != null) tonicUseEvent (mTonic.price);
 

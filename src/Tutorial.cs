@@ -68,8 +68,8 @@ public class Tutorial : MonoBehaviour
 
     public void UpdateTutorialTelop(float x , float y , int telopIndex, bool isScalingUp, string str)
     {
-        // Any existing telop skips creation, so telopIndex must already be within range here.
-        if (objTutorialTelops.Count > 0)
+        // A telop not created yet at this index is created instead.
+        if (telopIndex < objTutorialTelops.Count)
         {
             objTutorialTelops[telopIndex].GetComponent<TutorialTelopItem>().Init(x, y, str);
         }

@@ -33,6 +33,7 @@ public class ShareTests : PlayerTest
         Assert.Contains("sound: se_0000002", output);
         Assert.DoesNotContain("share:", output);
         Assert.DoesNotContain("SnsPopup", output);
+        Assert.DoesNotContain("ScreenCapture", output);
         Assert.Contains("HeaderCanvas/Header/Share\n", output);
         Assert.Contains("scene: Album", Run("tap FooterCanvas/Footer/Album"));
     }

@@ -29,6 +29,17 @@ public class TonicTests : GameTest
     }
 
     [Fact]
+    public void ARareFormsEyesZoomWithItsBody()
+    {
+        Open("tutorial_step", 99, "money", 50);
+        Get<CharaItemList>("BackGround/Chara").Init(12, true);
+        Run(Tonic, "wait 2");
+        Transform eye = Get<Transform>("BackGround/Chara/EyeSpine(Clone)");
+        Assert.Equal(2f, eye.localScale.x, 3);
+        Assert.Equal(-1370f, eye.localPosition.y, 3);
+    }
+
+    [Fact]
     public void UsingTheChosenTonicPaysItsPriceAndPlaysHappy()
     {
         Open("tutorial_step", 99, "money", 50);

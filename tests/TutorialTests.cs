@@ -18,6 +18,14 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
+    public void UpdatingATelopNotYetMadeMakesIt()
+    {
+        Open();
+        Get<Tutorial>("TutorialCanvas(Clone)/Tutorial").UpdateTutorialTelop(0, 540, 1, true, GameConstants.TUTORIAL_TELOP[2]);
+        Assert.Contains("TutorialTelop(Clone)#2/Text \"" + GameConstants.TUTORIAL_TELOP[2] + "\"", Run("wait 1", "show"));
+    }
+
+    [Fact]
     public void NewPlayerIsWalkedThroughTheTutorialToStep99()
     {
         Open();
