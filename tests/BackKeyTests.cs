@@ -14,17 +14,6 @@ public class BackKeyTests : PlayerTest
         Assert.True(Engine.quitRequested);
     }
 
-    [Fact]
-    public void BackInTonicModeReturnsToTheMainScreen()
-    {
-        OpenPlayer();
-        Run("tap FooterCanvas/Footer/Tonic", "wait 2");
-        string shown = Run("back", "wait 2", "show");
-        Assert.Contains("FooterCanvas/Footer/Album", shown);
-        Assert.DoesNotContain("BackGround/TonicMenu", shown);
-        Assert.DoesNotContain("ConfirmPopup", shown);
-    }
-
     [Theory]
     [InlineData(1, "")]
     [InlineData(99, "tap FooterCanvas/Footer/Tonic")]

@@ -76,6 +76,7 @@ public class TonicTests : GameTest
         {
             string shown = Run(Tonic, "wait 2", back, "wait 2", "show");
             Assert.DoesNotContain("TonicMeter", shown);
+            Assert.DoesNotContain("ConfirmPopup", shown);
             Assert.Contains("FooterCanvas/Footer/Aroma", shown);
             Assert.Equal(1f, Get<Transform>(Spine).localScale.x, 3);
         }
